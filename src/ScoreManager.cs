@@ -49,8 +49,7 @@ public class ScoreManager : MonoBehaviour
         promoCount = 0;
         PromoPanel.SetActive(false);
 
-        // Reads the EverythingUnlocked key; when it is missing, the value is written under the
-        // EverythingUlocked key.
+        // Reads the EverythingUnlocked key; when it is missing, 0 is written under it.
         if(PlayerPrefs.HasKey("EverythingUnlocked"))
         {
             everythingUnlocked = PlayerPrefs.GetInt("EverythingUnlocked");
@@ -58,7 +57,7 @@ public class ScoreManager : MonoBehaviour
         else
         {
             everythingUnlocked = 0;
-            PlayerPrefs.SetInt("EverythingUlocked", everythingUnlocked);
+            PlayerPrefs.SetInt("EverythingUnlocked", everythingUnlocked);
         }
     }
 

@@ -102,7 +102,6 @@ public class ShopScrollList : MonoBehaviour
 
         
         PositionButton();
-        MakeAllButtons();
 
         MakeDiceList();
 
@@ -410,7 +409,7 @@ public class ShopScrollList : MonoBehaviour
 
         sm.everythingUnlocked = 1;
 
-        PlayerPrefs.SetInt("EverythingUlocked", sm.everythingUnlocked);
+        PlayerPrefs.SetInt("EverythingUnlocked", sm.everythingUnlocked);
 
         sm.Score = 0;
         sm.ScoreText.text = sm.Score.ToString("0");
