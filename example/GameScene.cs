@@ -1,6 +1,6 @@
 // The game's scene, built in code as the engine would load it: every script with the fields and
 // button lists that the scene sets, and the items the shop sells.
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -148,10 +148,10 @@ public static class GameScene
         details.buttonClick = ap.buttonClick;
         ssl.buttonObjectPool = new GameObject("ButtonPool").AddComponent<SimpleObjectPool>();
         ssl.buttonObjectPool.prefab = row;
-        ssl.positionList = new System.Collections.Generic.List<Position>();
-        ssl.locationList = new System.Collections.Generic.List<Location>();
-        ssl.unlockedPositionList = new System.Collections.Generic.List<Position>();
-        ssl.unlockedLocationList = new System.Collections.Generic.List<Location>();
+        ssl.positionList = new List<Position>();
+        ssl.locationList = new List<Location>();
+        ssl.unlockedPositionList = new List<Position>();
+        ssl.unlockedLocationList = new List<Location>();
         foreach (var (item, display, price, width, height) in Positions)
         {
             ssl.positionList.Add(new Position { itemName = item, diceDisplayName = display, price = price, positionSprite = new Sprite(item, width, height) });

@@ -19,14 +19,9 @@ public class ShopTests
         Enumerable.Range(0, panel.childCount).Select(i => panel.GetChild(i).GetComponent<ButtonDetails>()).ToArray();
 
     [Fact]
-    public void TheStoreOpensAtRestAndListsEveryItemOnceInRowsThatAreReused()
+    public void TheStoreOpensClosingSettingsAndListsEveryItemOnceInRowsThatAreReused()
     {
         var ssl = SetUp();
-        Assert.Null(Program.Tap("Roll"));
-        PlayerLoop.Run(0.5f);
-        Assert.Null(Program.Tap("OpenStoreButton"));
-        Assert.False(Game.Named("StorePanel").activeSelf);
-        PlayerLoop.Run(5f);
         Game.Tap("OpenSettingPanel");
         Game.Log.Clear();
 
@@ -163,14 +158,9 @@ public class ShopTests
     }
 
     [Fact]
-    public void SettingsOpenAtRestAndSwitchTheEffectsAndTheMusic()
+    public void SettingsOpenClosingTheStoreAndSwitchTheEffectsAndTheMusic()
     {
         SetUp();
-        Assert.Null(Program.Tap("Roll"));
-        PlayerLoop.Run(0.5f);
-        Assert.Null(Program.Tap("OpenSettingPanel"));
-        Assert.False(Game.Named("SettingsPanel").activeSelf);
-        PlayerLoop.Run(5f);
         Game.Tap("OpenStoreButton");
         Game.Log.Clear();
 

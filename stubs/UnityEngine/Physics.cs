@@ -7,7 +7,7 @@ using Quaternion = System.Numerics.Quaternion;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
@@ -33,7 +33,9 @@ namespace UnityEngine
 
         internal void Step()
         {
-            if (!awake || (sleepIn -= Time.deltaTime) > 0) return;
+            if (!awake) return;
+            sleepIn -= Time.deltaTime;
+            if (sleepIn > 0) return;
             transform.rotation = Quaternion.CreateFromYawPitchRoll(Quarters(turns.y), Quarters(turns.x), Quarters(turns.z)) * transform.rotation;
             turns = default;
             awake = false;
