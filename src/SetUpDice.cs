@@ -118,6 +118,8 @@ public class SetUpDice : MonoBehaviour
         }
         //Run the die text setup
         PlayerPrefs.SetInt("DieSetUp", 1);
+        //Rebuild the store rows from the new unlocks, as a purchase does
+        ssl.RefreshDisplay();
         d1.UpdateDie();
         d2.UpdateDie();
         DiceSetUpPanel.SetActive(false);

@@ -33,6 +33,16 @@ public class ShopTests
         Assert.Contains("AudioSource Effects plays click", Game.Log);
         Assert.Equal(ssl.positionList.Select(p => p.itemName), Rows(ssl.positionPanel).Select(r => r.itemNameText.text));
         Assert.True(Game.Shown("PositionPanel"));
+        // Right after setup, before any tab is switched, Buy shows only on the two locked items of each kind.
+        foreach (var (kind, panel) in new[] { ("Position", ssl.positionPanel), ("Location", ssl.locationPanel) })
+        {
+            var locked = Enumerable.Range(0, 8).Select(i => PlayerPrefs.GetInt(kind + "Unlocked" + i) == 0).ToArray();
+            Assert.Equal(2, locked.Count(l => l));
+            Assert.Equal(locked, Rows(panel).Select(r => r.buttonBundle.activeSelf));
+        }
+        var cheapest = ssl.positionList.Where((p, i) => PlayerPrefs.GetInt("PositionUnlocked" + i) == 0).Select(p => p.price)
+            .Concat(ssl.locationList.Where((l, i) => PlayerPrefs.GetInt("LocationUnlocked" + i) == 0).Select(l => l.price)).Min();
+        Assert.Equal(cheapest, PlayerPrefs.GetFloat("PriceBump"));
         Assert.Equal("black tab", ssl.positionButton.GetComponent<Image>().sprite.name);
 
         Game.Tap("LocationButton");
