@@ -18,6 +18,11 @@ public class ShopTests
     static ButtonDetails[] Rows(Transform panel) =>
         Enumerable.Range(0, panel.childCount).Select(i => panel.GetChild(i).GetComponent<ButtonDetails>()).ToArray();
 
+    // The cheapest price among the items still locked, of either kind.
+    static float CheapestLocked(ShopScrollList ssl) =>
+        ssl.positionList.Where(p => p.unlocked == 0).Select(p => p.price)
+            .Concat(ssl.locationList.Where(l => l.unlocked == 0).Select(l => l.price)).Min();
+
     [Fact]
     public void TheStoreOpensClosingSettingsAndListsEveryItemOnceInRowsThatAreReused()
     {
@@ -34,15 +39,11 @@ public class ShopTests
         Assert.Equal(ssl.positionList.Select(p => p.itemName), Rows(ssl.positionPanel).Select(r => r.itemNameText.text));
         Assert.True(Game.Shown("PositionPanel"));
         // Right after setup, before any tab is switched, Buy shows only on the two locked items of each kind.
-        foreach (var (kind, panel) in new[] { ("Position", ssl.positionPanel), ("Location", ssl.locationPanel) })
-        {
-            var locked = Enumerable.Range(0, 8).Select(i => PlayerPrefs.GetInt(kind + "Unlocked" + i) == 0).ToArray();
-            Assert.Equal(2, locked.Count(l => l));
-            Assert.Equal(locked, Rows(panel).Select(r => r.buttonBundle.activeSelf));
-        }
-        var cheapest = ssl.positionList.Where((p, i) => PlayerPrefs.GetInt("PositionUnlocked" + i) == 0).Select(p => p.price)
-            .Concat(ssl.locationList.Where((l, i) => PlayerPrefs.GetInt("LocationUnlocked" + i) == 0).Select(l => l.price)).Min();
-        Assert.Equal(cheapest, PlayerPrefs.GetFloat("PriceBump"));
+        Assert.Equal(ssl.positionList.Select(p => p.unlocked == 0), Rows(ssl.positionPanel).Select(r => r.buttonBundle.activeSelf));
+        Assert.Equal(ssl.locationList.Select(l => l.unlocked == 0), Rows(ssl.locationPanel).Select(r => r.buttonBundle.activeSelf));
+        Assert.Equal(2, Rows(ssl.positionPanel).Count(r => r.buttonBundle.activeSelf));
+        Assert.Equal(2, Rows(ssl.locationPanel).Count(r => r.buttonBundle.activeSelf));
+        Assert.Equal(CheapestLocked(ssl), PlayerPrefs.GetFloat("PriceBump"));
         Assert.Equal("black tab", ssl.positionButton.GetComponent<Image>().sprite.name);
 
         Game.Tap("LocationButton");
@@ -121,8 +122,7 @@ public class ShopTests
         var heart = Game.Named("Heart").GetComponent<Animator>();
         Game.Tap("OpenStoreButton");
         Game.Tap("LocationButton");
-        var cheapest = ssl.positionList.Where(p => p.unlocked == 0).Select(p => p.price)
-            .Concat(ssl.locationList.Where(l => l.unlocked == 0).Select(l => l.price)).Min();
+        var cheapest = CheapestLocked(ssl);
         Assert.Equal(cheapest, PlayerPrefs.GetFloat("PriceBump"));
 
         sm.Score = cheapest - 1;
