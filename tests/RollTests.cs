@@ -65,6 +65,9 @@ public class RollTests
         d1.SetUpDie();
         Assert.Equal(held, Enumerable.Range(2, 4).Select(i => PlayerPrefs.GetString("LocationDieSideText" + i)));
 
+        // Die1.SetUpDie sets the bonus at slot 2 and then skips a later pick that matches the old
+        // slot 5 name, leaving that slot's text; with no old name every slot is drawn.
+        PlayerPrefs.SetString("ResultsDisplayLocationName5", "");
         d1.locationBonusSet = 0;
         d1.SetUpDie();
         var all = Enumerable.Range(0, 6).Select(i => PlayerPrefs.GetString("LocationDieSideText" + i));
