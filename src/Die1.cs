@@ -69,9 +69,12 @@ public class Die1 : MonoBehaviour {
             }
 
             WhichSideUp();
-            // Runs every frame while settled; imageSide0 is null until SetUpDie has run, so this
-            // line throws before then.
-            Debug.Log("Test Result name = " + imageSide0.name);
+            // Runs every frame while settled; imageSide0 is null until SetUpDie has run, so its name
+            // is logged only after that.
+            if (imageSide0 != null)
+            {
+                Debug.Log("Test Result name = " + imageSide0.name);
+            }
 
 
         }

@@ -124,7 +124,11 @@ public class Die2 : MonoBehaviour
                 sideUp = hit.collider.GetComponent<DieValue>().value;
             }
             // After finding thwe value finds and sets the side text
-            WhichSideUp();
+            // once SetUpDie has given the sides their sprites
+            if (imageSide0 != null)
+            {
+                WhichSideUp();
+            }
         }
     }
 

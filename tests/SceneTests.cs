@@ -42,6 +42,8 @@ public class SceneTests
         Game.Start(prefs);
 
         Assert.False(Game.Shown("DiceSetUpPanel"));
+        // The dice rest through the second before their sides are drawn.
+        Assert.DoesNotContain(Game.Log, line => line.StartsWith("NullReferenceException"));
         Assert.Equal(score.ToString("0"), Game.TextOf("Score"));
         Assert.All(Game.Faces("LocationSide"), face => Assert.Contains(Game.Unlocked("Location"), item => item.face == face));
         Assert.All(Game.Faces("PositionSide"), face => Assert.Contains(Game.Unlocked("Position"), item => item.face == face));
