@@ -164,10 +164,11 @@ public class Die1 : MonoBehaviour {
                    return;
                 }
                 // A pick matching the old slot 5 name is dropped from the list but nothing is
-                // stored for this slot, so it keeps its previous value.
+                // stored for this slot, so it keeps its previous value and that location's sprite.
                 if (oldLocation == randomLocation.itemName)
                 {
                     ssl.unlockedLocationList.Remove(randomLocation);
+                    randomLocation = ssl.locationList.Find(l => l.itemName == PlayerPrefs.GetString("ResultsDisplayLocationName" + i));
                 }
                 else {
                     PlayerPrefs.SetString("LocationDieSideText" + i, randomLocation.diceDisplayName);
@@ -190,8 +191,7 @@ public class Die1 : MonoBehaviour {
             }
 
 
-            // Sprites are assigned even when the stored text was skipped above, so a sprite can
-            // pair with an older name.
+            // Each slot's sprite belongs to the location whose name the slot stores.
             if (i == 0) {
                 imageSide0 = randomLocation.locationSprite;
 

@@ -235,7 +235,10 @@ public class Die2 : MonoBehaviour
                 }
                 else if (checkLast == checkPosition.itemName)
                 {
+                    // The pick is dropped and this index keeps its stored position, so the sprite
+                    // set below is that position's
                     ssl.unlockedPositionList.Remove(checkPosition);
+                    checkPosition = ssl.positionList.Find(p => p.itemName == PlayerPrefs.GetString("ResultsDisplayPositionName" + i));
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -72,6 +73,21 @@ public class RollTests
         d1.SetUpDie();
         var all = Enumerable.Range(0, 6).Select(i => PlayerPrefs.GetString("LocationDieSideText" + i));
         Assert.Equal(Game.Unlocked("Location").Select(item => item.face).OrderBy(f => f), all.OrderBy(f => f));
+
+        // A pick that matches the old slot 5 name leaves its slot as it was, picture included.
+        var d2 = Game.Find<Die2>();
+        foreach (var (die, kind, setUpDie) in new (Component, string, Action)[] { (d1, "Location", d1.SetUpDie), (d2, "Position", d2.SetUpDie) })
+        {
+            for (int n = 0; n < 30; n++)
+            {
+                setUpDie();
+                for (int i = 0; i < 6; i++)
+                {
+                    var sprite = (Sprite)die.GetType().GetField("imageSide" + i, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(die);
+                    Assert.Equal(PlayerPrefs.GetString("ResultsDisplay" + kind + "Name" + i), sprite.name);
+                }
+            }
+        }
     }
 
     [Fact]
