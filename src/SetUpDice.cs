@@ -76,7 +76,7 @@ public class SetUpDice : MonoBehaviour
         for(int i = 0; i < 6; i++)
         {
             //Sets the key value pair
-            int randoKeep = UnityEngine.Random.Range(0, ssl.locationList.Count-1);
+            int randoKeep = UnityEngine.Random.Range(0, ssl.locationList.Count);
             Location keeper = ssl.locationList[randoKeep];
 
             //test to see if unlocked, if not starts the process, if yes it snap back to the beggining to a new picture
@@ -100,7 +100,7 @@ public class SetUpDice : MonoBehaviour
         for(int i = 0; i < 6; i++)
         {
             //Sets the key value pair
-            int randoKeep = UnityEngine.Random.Range(0, ssl.positionList.Count-1);
+            int randoKeep = UnityEngine.Random.Range(0, ssl.positionList.Count);
             Position keeper = ssl.positionList[randoKeep];
 
             //test to see if unlocked, if not starts the process, if yes it snap back to the beggining to a new picture

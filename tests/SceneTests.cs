@@ -22,7 +22,6 @@ public class SceneTests
         {
             var unlocked = Game.Unlocked(kind);
             Assert.Equal(6, unlocked.Length);
-            Assert.Equal(0, PlayerPrefs.GetInt(kind + "Unlocked7"));
             Assert.All(Game.Faces(side), face => Assert.Contains(unlocked, item => item.face == face));
             Assert.Contains(unlocked, item => item.name == PlayerPrefs.GetString("ResultsDisplay" + kind + "Name2"));
         }
