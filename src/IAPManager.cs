@@ -169,8 +169,8 @@ public class IAPManager : MonoBehaviour, IStoreListener
         // Store specific subsystem, for accessing device-specific store features.
         m_StoreExtensionProvider = extensions;
 
-        removeAdsPriceText.text = m_StoreController.products.WithID("removeads").metadata.localizedPriceString;
-        unlockAllText.text = m_StoreController.products.WithID("unlockall").metadata.localizedPriceString;
+        removeAdsPriceText.text = m_StoreController.products.WithID(PRODUCT_REMOVE_ADS).metadata.localizedPriceString;
+        unlockAllText.text = m_StoreController.products.WithID(PRODUCT_UNLOCK_ALL).metadata.localizedPriceString;
 
 
     }
