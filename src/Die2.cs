@@ -89,8 +89,6 @@ public class Die2 : MonoBehaviour
         animationWidthBase = rt.rect.width;
         Debug.Log("BaseHeight = " + animationHeightBase);
 
-        RectTransform rtm = (RectTransform)positionImage.transform;
-
 
     }
 
