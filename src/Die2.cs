@@ -339,17 +339,17 @@ public class Die2 : MonoBehaviour
     {
         if (height > width)
         {
-            float ratioW = (float)width / height;
-            float wDef = 1.0f;
-            float hDef = ratioW * 0.75f;
-            positionImage.transform.localScale = new Vector2(hDef, wDef);
+            float ratioW = width / height;
+            float scaleY = 1.0f;
+            float scaleX = ratioW * 0.75f;
+            positionImage.transform.localScale = new Vector2(scaleX, scaleY);
         }
         else 
         {
-            float ratioH = (float)height / width;
-            float wDef = ratioH * 1.5f;
-            float hDef = 1.0f;
-            positionImage.transform.localScale = new Vector2(hDef, wDef);
+            float ratioH = height / width;
+            float scaleY = ratioH * 1.5f;
+            float scaleX = 1.0f;
+            positionImage.transform.localScale = new Vector2(scaleX, scaleY);
         }
     }
     
