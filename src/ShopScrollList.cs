@@ -384,14 +384,12 @@ public class ShopScrollList : MonoBehaviour
 
         for (int i = 0; i < positionList.Count; i++) //MARKS EVERY POSITION AS UNLOCKED
         {
-            var position = positionList[i];
             PlayerPrefs.SetInt("PositionUnlocked" + i, 1);
         }
 
 
         for (int i = 0; i < locationList.Count; i++) //MARKS EVERY LOCATION AS UNLOCKED
         {
-            var location = locationList[i];
             PlayerPrefs.SetInt("LocationUnlocked" + i, 1);
 
         }
