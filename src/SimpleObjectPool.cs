@@ -21,7 +21,7 @@ public class SimpleObjectPool : MonoBehaviour
 		}
 		else
 		{
-			spawnedGameObject = (GameObject)GameObject.Instantiate(prefab);
+			spawnedGameObject = GameObject.Instantiate(prefab);
 
 			// add the PooledObject component to the prefab so we know where to
 			// return it later

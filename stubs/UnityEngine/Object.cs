@@ -26,10 +26,10 @@ namespace UnityEngine
 
         // Copies a GameObject with its children and components; references inside the original
         // point at their counterparts in the copy.
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            var copy = Copy((GameObject)original, map);
+            var copy = Copy(original as GameObject, map);
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
             {
                 for (var type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
@@ -40,7 +40,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return copy;
+            return (T)(Object)copy;
         }
 
         static GameObject Copy(GameObject original, Dictionary<Object, Object> map)
