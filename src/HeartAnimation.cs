@@ -25,7 +25,7 @@ public class HeartAnimation : MonoBehaviour
         if(heartPumpValue == 0)
         {
             heartPumpValue = 5f;
-            PlayerPrefs.SetFloat("PriceBump", 5f);
+            PlayerPrefs.SetFloat("PriceBump", heartPumpValue);
         }
     }
 
