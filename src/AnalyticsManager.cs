@@ -125,7 +125,7 @@ public class AnalyticsManager : MonoBehaviour {
         foreach (var item in eventData)
         {
             // Value.ToString throws on a null value, so every value must be non-null.
-            count += item.Key.ToString().Length;
+            count += item.Key.Length;
             count += item.Value.ToString().Length;
         }
 
